@@ -81,7 +81,7 @@ namespace ExcelToPdfConverter
         public static void Log(string str)
         {
             string aviFilePath = Path.Combine(Environment.CurrentDirectory.ToString(), "Logs");   // Log 남길 경로
-            string aviLogFile = aviFilePath + "\\" + "Log_" + DateTime.Today.ToString("yyyyMMdd") + ".log";  // Log 파일
+            string aviLogFile = Path.Combine(aviFilePath, "Log_" + DateTime.Today.ToString("yyyyMMdd") + ".log");  // Log 파일
             DirectoryInfo aviDir = new DirectoryInfo(aviFilePath);   // Log 폴더 체크
             FileInfo aviFileInfo = new FileInfo(aviLogFile);   // Log 파일 체크
 
