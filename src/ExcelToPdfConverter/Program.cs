@@ -80,34 +80,34 @@ namespace ExcelToPdfConverter
 
         public static void Log(string str)
         {
-            string aviFilePath = Path.Combine(Environment.CurrentDirectory.ToString(), "Logs");   // Log 남길 경로
-            string aviLogFile = Path.Combine(aviFilePath, "Log_" + DateTime.Today.ToString("yyyyMMdd") + ".log");  // Log 파일
-            DirectoryInfo aviDir = new DirectoryInfo(aviFilePath);   // Log 폴더 체크
-            FileInfo aviFileInfo = new FileInfo(aviLogFile);   // Log 파일 체크
+            string logDirectoryPath = Path.Combine(Environment.CurrentDirectory.ToString(), "Logs");   // Log 남길 경로
+            string logFilePath = Path.Combine(logDirectoryPath, "Log_" + DateTime.Today.ToString("yyyyMMdd") + ".log");  // Log 파일
+            DirectoryInfo logDirectory = new DirectoryInfo(logDirectoryPath);   // Log 폴더 체크
+            FileInfo logFileInfo = new FileInfo(logFilePath);   // Log 파일 체크
 
             try
             {
-                if (!aviDir.Exists)  // Log 폴더가 없을 시
+                if (!logDirectory.Exists)  // Log 폴더가 없을 시
                 {
-                    Directory.CreateDirectory(aviFilePath);     // Log 폴더 신규 생성
+                    Directory.CreateDirectory(logDirectoryPath);     // Log 폴더 신규 생성
                 }
 
                 string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff");
-                string aviLogMsg = string.Format("{0}: \t{1}", now, str);
+                string logMessage = string.Format("{0}: \t{1}", now, str);
 
-                if (!aviFileInfo.Exists)   // Log 파일이 없을 시
+                if (!logFileInfo.Exists)   // Log 파일이 없을 시
                 {
-                    using (StreamWriter sw = new StreamWriter(aviLogFile))   // Log 파일 생성
+                    using (StreamWriter sw = new StreamWriter(logFilePath))   // Log 파일 생성
                     {
-                        sw.WriteLine(aviLogMsg);
+                        sw.WriteLine(logMessage);
                         sw.Close();
                     }
                 }
                 else
                 {
-                    using (System.IO.StreamWriter file = System.IO.File.AppendText(aviLogFile))  // Log 파일 쓰기
+                    using (System.IO.StreamWriter file = System.IO.File.AppendText(logFilePath))  // Log 파일 쓰기
                     {
-                        file.WriteLine(aviLogMsg);
+                        file.WriteLine(logMessage);
                         file.Close();
                     }
                 }
