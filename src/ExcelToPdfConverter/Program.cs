@@ -69,10 +69,10 @@ namespace ExcelToPdfConverter
 
                 Console.WriteLine("Document... Converted!");
             }
-            catch (Exception excprecord)
+            catch (Exception exception)
             {
-                Console.WriteLine(excprecord.Message);
-                Log("예외발생: " + excprecord.Message);
+                Console.WriteLine(exception.Message);
+                Log("예외발생: " + exception.Message);
             }
 
             xlApp.Quit();
