@@ -80,7 +80,7 @@ namespace ExcelToPdfConverter
 
         public static void Log(string str)
         {
-            string logDirectoryPath = Path.Combine(Environment.CurrentDirectory.ToString(), "Logs");   // Log 남길 경로
+            string logDirectoryPath = Path.Combine(Environment.CurrentDirectory, "Logs");   // Log 남길 경로
             string logFilePath = Path.Combine(logDirectoryPath, "Log_" + DateTime.Today.ToString("yyyyMMdd") + ".log");  // Log 파일
             DirectoryInfo logDirectory = new DirectoryInfo(logDirectoryPath);   // Log 폴더 체크
             FileInfo logFileInfo = new FileInfo(logFilePath);   // Log 파일 체크
